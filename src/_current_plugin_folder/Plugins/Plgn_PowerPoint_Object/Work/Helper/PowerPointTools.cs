@@ -1,0 +1,186 @@
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.PowerPoint;
+using _Application = Microsoft.Office.Interop.PowerPoint._Application;
+using _Presentation = Microsoft.Office.Interop.PowerPoint._Presentation;
+using XHEPluginsCommon.Attributes;
+using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
+
+namespace Plgn_PowerPoint_Object.Work.Helper
+{
+	internal static class PowerPointTools
+	{
+		public static string ReadDocument([FilePath] string documentPath, string password = "unkown")
+		{
+			Application pptApplication = new Application();
+			string documentFullPath = Path.GetFullPath(documentPath);
+			Presentation slides = null;
+			try
+			{
+				slides = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				return string.Join(System.Environment.NewLine, ((_Presentation) slides).Slides.Cast<Slide>().Select(GetTextFromSlide));
+			}
+			catch (COMException)
+			{
+			}
+			finally
+			{
+				CloseWithoutComException(slides);
+			}
+			return null;
+		}
+		public static string ReadSlide([FilePath] string documentPath, int number, string password = "unkown")
+		{
+			Application pptApplication = new Application();
+			string documentFullPath = Path.GetFullPath(documentPath);
+			Presentation slides = null;
+			try
+			{
+				slides = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				if (number < 1 || number > ((_Presentation) slides).Slides.Count)
+				{
+					return null;
+				}
+				return GetTextFromSlide(((_Presentation) slides).Slides[number]);
+			}
+			catch (COMException)
+			{
+			}
+			finally
+			{
+				CloseWithoutComException(slides);
+			}
+			return null;
+		}
+
+		private static string GetTextFromSlide(Slide slide)
+		{
+			return string.Join(System.Environment.NewLine, ((_Slide) slide).Shapes.Cast<Shape>().Where(x => x.HasTextFrame == MsoTriState.msoTrue).Select(x => x.TextFrame.TextRange.Text.ToString()));
+		}
+
+		public static bool DeleteSlide([FilePath] string documentPath, int number, string password = "unkown")
+		{
+			Application pptApplication = new Application();
+			string documentFullPath = Path.GetFullPath(documentPath);
+			Presentation slides = null;
+			try
+			{
+				slides = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				if (number < 1 || number > ((_Presentation) slides).Slides.Count)
+				{
+					return false;
+				}
+
+				((_Slide) ((_Presentation) slides).Slides[number]).Delete();
+				((_Presentation) slides).Save();
+				return true;
+			}
+			catch (COMException)
+			{
+			}
+			finally
+			{
+				CloseWithoutComException(slides);
+			}
+			return false;
+		}
+
+		public static bool ExportPptToPdf([FilePath] string documentPath, [FilePath] string pdfPath, string password = "unkown")
+		{
+			Application pptApplication = new Application();
+			string documentFullPath = Path.GetFullPath(documentPath);
+			string saveFullPath = Path.GetFullPath(pdfPath);
+			Presentation slides = null;
+			try
+			{
+				slides = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				((_Presentation) slides).SaveAs(saveFullPath, PpSaveAsFileType.ppSaveAsPDF, MsoTriState.msoTriStateMixed);
+				return true;
+			}
+			catch (COMException)
+			{
+			}
+			finally
+			{
+				CloseWithoutComException(slides);
+			}
+			return false;
+		}
+
+
+		public static int GetSlideCount([FilePath] string documentPath, string password = "unkown")
+		{
+			Application pptApplication = new Application();
+			string documentFullPath = Path.GetFullPath(documentPath);
+			Presentation slides = null;
+			try
+			{
+				slides = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				return ((_Presentation) slides).Slides.Count;
+			}
+			catch (COMException)
+			{
+			}
+			finally
+			{
+				CloseWithoutComException(slides);
+			}
+			return 0;
+		}
+
+		public static bool InsertNewSlide([FilePath] string documentPath, int number, [CodeGenerationActivityParameter(true)] PpSlideLayout layout = PpSlideLayout.ppLayoutBlank, string password = "unkown")
+		{
+			return AddSlide(documentPath, number.ToString(), layout, password);
+		}
+
+		public static bool AppendSlide([FilePath] string documentPath, [CodeGenerationActivityParameter(true)] PpSlideLayout layout = PpSlideLayout.ppLayoutBlank, string password = "unkown")
+		{
+			return AddSlide(documentPath, "", layout, password, true);
+		}
+
+		private static bool AddSlide([FilePath] string documentPath, string number, PpSlideLayout ppSlideLayout, string password, bool isAppend = false)
+		{
+			if (!int.TryParse(number, out var pos) && !isAppend)
+			{
+				return false;
+			}
+
+			Application pptApplication = new Application();
+			string documentFullPath = Path.GetFullPath(documentPath);
+			Presentation slides = null;
+			try
+			{
+				slides = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				if (isAppend)
+				{
+					pos = ((_Presentation) slides).Slides.Count + 1;
+				}
+				((_Presentation) slides).Slides.Add(pos, ppSlideLayout);
+				((_Presentation) slides).Save();
+				return true;
+			}
+			catch (COMException)
+			{
+			}
+			finally
+			{
+				CloseWithoutComException(slides);
+			}
+
+			return false;
+		}
+
+		private static void CloseWithoutComException(Presentation presentation)
+		{
+			try
+			{
+				presentation?.Close();
+			}
+			catch (COMException)
+			{
+			}
+		}
+	}
+}
