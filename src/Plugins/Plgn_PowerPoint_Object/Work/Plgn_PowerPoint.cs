@@ -1,6 +1,6 @@
 namespace Plgn_PowerPoint_Object.Work
 {
-    using Plgn_PowerPoint_Object.Work.Helper;
+    using global::Plgn_PowerPoint_Object.Work.Helper;
     using XHEPluginsCommon.Attributes;
     using Microsoft.Office.Interop.PowerPoint;
     using System.Linq;
