@@ -2,6 +2,7 @@ using System;
 using System.Activities;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.Office.Interop.PowerPoint;
@@ -36,8 +37,8 @@ namespace Plgn_PowerPoint_Object.Tests
         private string Run(string command, params string[] pairs)
         {
             NameValueCollection args = new NameValueCollection();
-            foreach (string pair in pairs)
-                args.Add(pair.Split('=', 2)[0], pair.Split('=', 2)[1]);
+            foreach (string[] pair in pairs.Select(x => x.Split('=', 2)))
+                args.Add(pair[0], pair[1]);
             return _plugin.RunCommand(command, args).Result;
         }
 
