@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using Microsoft.Office.Interop.PowerPoint;
 using PeldeTro.Plgn.PowerPointPlugin.DocumentsCategory;
 using XHEPluginsCommon;
