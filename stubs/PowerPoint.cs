@@ -51,24 +51,42 @@ namespace Microsoft.Office.Interop.PowerPoint
 	public interface _Application
 	{
 		Presentations Presentations { get; }
+
+		void Quit();
 	}
 
 	public sealed class Application : _Application
 	{
 		public Presentations Presentations { get; } = new Presentations();
+
+		/// <summary>Ends PowerPoint, closing the decks still open in it without saving them.</summary>
+		public void Quit()
+		{
+			foreach (Presentation presentation in Presentations.Opened.ToList())
+				presentation.Close();
+		}
 	}
 
 	public sealed class Presentations
 	{
+		internal readonly List<Presentation> Opened = new List<Presentation>();
+
 		internal Presentations()
 		{
+		}
+
+		public int Count
+		{
+			get { return Opened.Count; }
 		}
 
 		/// <summary>Opens the deck that FileName names in the form "path::password::"; a plain deck opens whatever the password.</summary>
 		public Presentation Open(string FileName, MsoTriState ReadOnly, MsoTriState Untitled, MsoTriState WithWindow)
 		{
 			string[] parts = FileName.Split("::");
-			return ComError.Wrap(() => new Presentation(parts[0], parts.Length > 1 ? parts[1] : ""));
+			Presentation presentation = ComError.Wrap(() => new Presentation(this, parts[0], parts.Length > 1 ? parts[1] : ""));
+			Opened.Add(presentation);
+			return presentation;
 		}
 	}
 
@@ -85,13 +103,15 @@ namespace Microsoft.Office.Interop.PowerPoint
 
 	public sealed class Presentation : _Presentation
 	{
+		private readonly Presentations _owner;
 		private readonly string _path;
 		private readonly bool _encrypted;
 		private readonly PresentationDocument _document;
 
-		internal Presentation(string path, string password)
+		internal Presentation(Presentations owner, string path, string password)
 		{
 			byte[] bytes = File.ReadAllBytes(path);
+			_owner = owner;
 			_path = path;
 			// An encrypted OOXML package is an OLE2 compound file.
 			_encrypted = bytes.AsSpan().StartsWith(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 });
@@ -156,6 +176,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 		public void Close()
 		{
 			_document.Dispose();
+			_owner.Opened.Remove(this);
 		}
 	}
 

@@ -27,7 +27,7 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			}
 			finally
 			{
-				CloseWithoutComException(slides);
+				CloseWithoutComException(slides, pptApplication);
 			}
 			return null;
 		}
@@ -50,7 +50,7 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			}
 			finally
 			{
-				CloseWithoutComException(slides);
+				CloseWithoutComException(slides, pptApplication);
 			}
 			return null;
 		}
@@ -82,7 +82,7 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			}
 			finally
 			{
-				CloseWithoutComException(slides);
+				CloseWithoutComException(slides, pptApplication);
 			}
 			return false;
 		}
@@ -104,7 +104,7 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			}
 			finally
 			{
-				CloseWithoutComException(slides);
+				CloseWithoutComException(slides, pptApplication);
 			}
 			return false;
 		}
@@ -125,7 +125,7 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			}
 			finally
 			{
-				CloseWithoutComException(slides);
+				CloseWithoutComException(slides, pptApplication);
 			}
 			return 0;
 		}
@@ -166,17 +166,22 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			}
 			finally
 			{
-				CloseWithoutComException(slides);
+				CloseWithoutComException(slides, pptApplication);
 			}
 
 			return false;
 		}
 
-		private static void CloseWithoutComException(Presentation presentation)
+		private static void CloseWithoutComException(Presentation presentation, Application application)
 		{
 			try
 			{
 				presentation?.Close();
+				// PowerPoint runs once: quit it only when no other deck is open in it.
+				if (((_Application) application).Presentations.Count == 0)
+				{
+					((_Application) application).Quit();
+				}
 			}
 			catch (COMException)
 			{
