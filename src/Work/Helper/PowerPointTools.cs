@@ -16,18 +16,18 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 		{
 			Application pptApplication = new Application();
 			string documentFullPath = Path.GetFullPath(documentPath);
-			Presentation slides = null;
+			Presentation presentation = null;
 			try
 			{
-				slides = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				return string.Join(System.Environment.NewLine, ((_Presentation) slides).Slides.Cast<Slide>().Select(GetTextFromSlide));
+				presentation = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				return string.Join(System.Environment.NewLine, ((_Presentation) presentation).Slides.Cast<Slide>().Select(GetTextFromSlide));
 			}
 			catch (COMException)
 			{
 			}
 			finally
 			{
-				CloseWithoutComException(slides, pptApplication);
+				CloseWithoutComException(presentation, pptApplication);
 			}
 			return null;
 		}
@@ -35,22 +35,22 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 		{
 			Application pptApplication = new Application();
 			string documentFullPath = Path.GetFullPath(documentPath);
-			Presentation slides = null;
+			Presentation presentation = null;
 			try
 			{
-				slides = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				if (number < 1 || number > ((_Presentation) slides).Slides.Count)
+				presentation = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				if (number < 1 || number > ((_Presentation) presentation).Slides.Count)
 				{
 					return null;
 				}
-				return GetTextFromSlide(((_Presentation) slides).Slides[number]);
+				return GetTextFromSlide(((_Presentation) presentation).Slides[number]);
 			}
 			catch (COMException)
 			{
 			}
 			finally
 			{
-				CloseWithoutComException(slides, pptApplication);
+				CloseWithoutComException(presentation, pptApplication);
 			}
 			return null;
 		}
@@ -64,17 +64,17 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 		{
 			Application pptApplication = new Application();
 			string documentFullPath = Path.GetFullPath(documentPath);
-			Presentation slides = null;
+			Presentation presentation = null;
 			try
 			{
-				slides = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				if (number < 1 || number > ((_Presentation) slides).Slides.Count)
+				presentation = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				if (number < 1 || number > ((_Presentation) presentation).Slides.Count)
 				{
 					return false;
 				}
 
-				((_Slide) ((_Presentation) slides).Slides[number]).Delete();
-				((_Presentation) slides).Save();
+				((_Slide) ((_Presentation) presentation).Slides[number]).Delete();
+				((_Presentation) presentation).Save();
 				return true;
 			}
 			catch (COMException)
@@ -82,7 +82,7 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			}
 			finally
 			{
-				CloseWithoutComException(slides, pptApplication);
+				CloseWithoutComException(presentation, pptApplication);
 			}
 			return false;
 		}
@@ -92,11 +92,11 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			Application pptApplication = new Application();
 			string documentFullPath = Path.GetFullPath(documentPath);
 			string saveFullPath = Path.GetFullPath(pdfPath);
-			Presentation slides = null;
+			Presentation presentation = null;
 			try
 			{
-				slides = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				((_Presentation) slides).SaveAs(saveFullPath, PpSaveAsFileType.ppSaveAsPDF, MsoTriState.msoTriStateMixed);
+				presentation = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				((_Presentation) presentation).SaveAs(saveFullPath, PpSaveAsFileType.ppSaveAsPDF, MsoTriState.msoTriStateMixed);
 				return true;
 			}
 			catch (COMException)
@@ -104,7 +104,7 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			}
 			finally
 			{
-				CloseWithoutComException(slides, pptApplication);
+				CloseWithoutComException(presentation, pptApplication);
 			}
 			return false;
 		}
@@ -114,18 +114,18 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 		{
 			Application pptApplication = new Application();
 			string documentFullPath = Path.GetFullPath(documentPath);
-			Presentation slides = null;
+			Presentation presentation = null;
 			try
 			{
-				slides = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				return ((_Presentation) slides).Slides.Count;
+				presentation = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				return ((_Presentation) presentation).Slides.Count;
 			}
 			catch (COMException)
 			{
 			}
 			finally
 			{
-				CloseWithoutComException(slides, pptApplication);
+				CloseWithoutComException(presentation, pptApplication);
 			}
 			return 0;
 		}
@@ -149,16 +149,16 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 
 			Application pptApplication = new Application();
 			string documentFullPath = Path.GetFullPath(documentPath);
-			Presentation slides = null;
+			Presentation presentation = null;
 			try
 			{
-				slides = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				presentation = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
 				if (isAppend)
 				{
-					pos = ((_Presentation) slides).Slides.Count + 1;
+					pos = ((_Presentation) presentation).Slides.Count + 1;
 				}
-				((_Presentation) slides).Slides.Add(pos, ppSlideLayout);
-				((_Presentation) slides).Save();
+				((_Presentation) presentation).Slides.Add(pos, ppSlideLayout);
+				((_Presentation) presentation).Save();
 				return true;
 			}
 			catch (COMException)
@@ -166,7 +166,7 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			}
 			finally
 			{
-				CloseWithoutComException(slides, pptApplication);
+				CloseWithoutComException(presentation, pptApplication);
 			}
 
 			return false;
