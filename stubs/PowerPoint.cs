@@ -48,14 +48,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 		ppLayoutPictureWithCaption = 36,
 	}
 
-	public interface _Application
-	{
-		Presentations Presentations { get; }
-
-		void Quit();
-	}
-
-	public sealed class Application : _Application
+	public sealed class Application
 	{
 		public Presentations Presentations { get; } = new Presentations();
 
@@ -90,18 +83,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 		}
 	}
 
-	public interface _Presentation
-	{
-		Slides Slides { get; }
-
-		void Save();
-
-		void SaveAs(string FileName, PpSaveAsFileType FileFormat, MsoTriState EmbedTrueTypeFonts);
-
-		void Close();
-	}
-
-	public sealed class Presentation : _Presentation
+	public sealed class Presentation
 	{
 		private readonly Presentations _owner;
 		private readonly string _path;
@@ -246,14 +228,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 		}
 	}
 
-	public interface _Slide
-	{
-		Shapes Shapes { get; }
-
-		void Delete();
-	}
-
-	public sealed class Slide : _Slide
+	public sealed class Slide
 	{
 		private readonly PresentationPart _presentation;
 		private readonly P.SlideId _id;

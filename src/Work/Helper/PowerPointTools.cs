@@ -3,8 +3,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.PowerPoint;
-using _Application = Microsoft.Office.Interop.PowerPoint._Application;
-using _Presentation = Microsoft.Office.Interop.PowerPoint._Presentation;
 using XHEPluginsCommon.Attributes;
 using Shape = Microsoft.Office.Interop.PowerPoint.Shape;
 
@@ -19,8 +17,8 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			Presentation presentation = null;
 			try
 			{
-				presentation = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				return string.Join(System.Environment.NewLine, ((_Presentation) presentation).Slides.Cast<Slide>().Select(GetTextFromSlide));
+				presentation = pptApplication.Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				return string.Join(System.Environment.NewLine, presentation.Slides.Cast<Slide>().Select(GetTextFromSlide));
 			}
 			catch (COMException)
 			{
@@ -38,12 +36,12 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			Presentation presentation = null;
 			try
 			{
-				presentation = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				if (number < 1 || number > ((_Presentation) presentation).Slides.Count)
+				presentation = pptApplication.Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				if (number < 1 || number > presentation.Slides.Count)
 				{
 					return null;
 				}
-				return GetTextFromSlide(((_Presentation) presentation).Slides[number]);
+				return GetTextFromSlide(presentation.Slides[number]);
 			}
 			catch (COMException)
 			{
@@ -57,7 +55,7 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 
 		private static string GetTextFromSlide(Slide slide)
 		{
-			return string.Join(System.Environment.NewLine, ((_Slide) slide).Shapes.Cast<Shape>().Where(x => x.HasTextFrame == MsoTriState.msoTrue).Select(x => x.TextFrame.TextRange.Text.ToString()));
+			return string.Join(System.Environment.NewLine, slide.Shapes.Cast<Shape>().Where(x => x.HasTextFrame == MsoTriState.msoTrue).Select(x => x.TextFrame.TextRange.Text));
 		}
 
 		public static bool DeleteSlide([FilePath] string documentPath, int number, string password = "unkown")
@@ -67,14 +65,14 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			Presentation presentation = null;
 			try
 			{
-				presentation = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				if (number < 1 || number > ((_Presentation) presentation).Slides.Count)
+				presentation = pptApplication.Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				if (number < 1 || number > presentation.Slides.Count)
 				{
 					return false;
 				}
 
-				((_Slide) ((_Presentation) presentation).Slides[number]).Delete();
-				((_Presentation) presentation).Save();
+				presentation.Slides[number].Delete();
+				presentation.Save();
 				return true;
 			}
 			catch (COMException)
@@ -95,8 +93,8 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			Presentation presentation = null;
 			try
 			{
-				presentation = ((_Application)pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				((_Presentation) presentation).SaveAs(saveFullPath, PpSaveAsFileType.ppSaveAsPDF, MsoTriState.msoTriStateMixed);
+				presentation = pptApplication.Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				presentation.SaveAs(saveFullPath, PpSaveAsFileType.ppSaveAsPDF, MsoTriState.msoTriStateMixed);
 				return true;
 			}
 			catch (COMException)
@@ -117,8 +115,8 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			Presentation presentation = null;
 			try
 			{
-				presentation = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
-				return ((_Presentation) presentation).Slides.Count;
+				presentation = pptApplication.Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				return presentation.Slides.Count;
 			}
 			catch (COMException)
 			{
@@ -152,13 +150,13 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			Presentation presentation = null;
 			try
 			{
-				presentation = ((_Application) pptApplication).Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
+				presentation = pptApplication.Presentations.Open(documentFullPath + "::" + password + "::", MsoTriState.msoFalse, MsoTriState.msoFalse, MsoTriState.msoTrue);
 				if (isAppend)
 				{
-					pos = ((_Presentation) presentation).Slides.Count + 1;
+					pos = presentation.Slides.Count + 1;
 				}
-				((_Presentation) presentation).Slides.Add(pos, ppSlideLayout);
-				((_Presentation) presentation).Save();
+				presentation.Slides.Add(pos, ppSlideLayout);
+				presentation.Save();
 				return true;
 			}
 			catch (COMException)
@@ -178,9 +176,9 @@ namespace Plgn_PowerPoint_Object.Work.Helper
 			{
 				presentation?.Close();
 				// PowerPoint runs once: quit it only when no other deck is open in it.
-				if (((_Application) application).Presentations.Count == 0)
+				if (application.Presentations.Count == 0)
 				{
-					((_Application) application).Quit();
+					application.Quit();
 				}
 			}
 			catch (COMException)
